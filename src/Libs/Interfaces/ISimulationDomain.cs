@@ -1,0 +1,9 @@
+using DaldeDor.Transport.Channels;
+
+namespace DaldeDor.Core.Interfaces;
+
+public interface ISimulationDomain
+{
+    ChannelType Channel { get; }
+    int Domain { get; }
+}

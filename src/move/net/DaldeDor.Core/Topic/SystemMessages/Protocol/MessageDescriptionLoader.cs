@@ -1,0 +1,43 @@
+using DaldeDor.Common.Logging;
+
+using System.Globalization;
+
+namespace DaldeDor.Serializer.Data;
+
+public static class MessageDescriptionLoader
+{
+    private static IInternalLogger logger = InternalLoggerFactory.GetInstance(nameof(MessageDescriptionLoader), false);
+
+    public static List<MessgeDescription>? Load(StreamReader reader, CultureInfo? cultureInfo = null)
+    {
+        try
+        {
+            if (cultureInfo == null) cultureInfo = CultureInfo.InvariantCulture;
+            using (var csv = new CsvHelper.CsvReader(reader, cultureInfo, false))
+            {
+                List<MessgeDescription> messgeDescriptions = new List<MessgeDescription>();
+
+                csv.Read();
+                csv.ReadHeader();
+                while (csv.Read())
+                {
+                    var messgeDescription = new MessgeDescription()
+                    {
+                        MessageType = csv.GetField<Type>("TypeName") ?? typeof(object),
+                        MessageId = csv.GetField<int>("MessageId"),
+                        MessageName = csv.GetField<string>("MessageName") ?? "",
+                        Period = csv.GetField<float>("Period"),
+                        MessageSize = csv.GetField<int>("Size"),
+                    };
+                    messgeDescriptions.Add(messgeDescription);
+                }
+                return messgeDescriptions;
+            }
+        }
+        catch (Exception e)
+        {
+            logger.Error("", e);
+            return null;
+        }
+    }
+}
