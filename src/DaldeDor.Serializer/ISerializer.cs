@@ -1,0 +1,5 @@
+namespace DaldeDor.Serializer;
+
+public interface ISerializer
+{
+}

@@ -1,0 +1,6 @@
+namespace DaldeDor.Transport.Channels.Mixin;
+
+public interface IWritable
+{
+    Task WriteAndFlushAsync(object message);
+}
