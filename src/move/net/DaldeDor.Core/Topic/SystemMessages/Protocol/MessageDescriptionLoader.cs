@@ -23,7 +23,7 @@ public static class MessageDescriptionLoader
                 {
                     var messgeDescription = new MessgeDescription()
                     {
-                        MessageType = csv.GetField<Type>("TypeName") ?? typeof(object),
+                        MessageType = Type.GetType(csv.GetField<string>("TypeName")) ?? typeof(object),
                         MessageId = csv.GetField<int>("MessageId"),
                         MessageName = csv.GetField<string>("MessageName") ?? "",
                         Period = csv.GetField<float>("Period"),
