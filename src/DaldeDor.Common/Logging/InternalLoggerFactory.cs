@@ -13,7 +13,7 @@ public static class InternalLoggerFactory
     }
 
     /// <summary>
-    /// Writes one line a message to standard error.
+    /// Writes each error as one line to standard error.
     /// </summary>
     private class ConsoleLogger : IInternalLogger
     {
