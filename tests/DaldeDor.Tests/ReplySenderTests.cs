@@ -61,4 +61,15 @@ public class ReplySenderTests
 
         await Writable.Received(3).WriteAndFlushAsync("abc");
     }
+
+    [Fact]
+    public async Task Periodic_without_a_delay_waits_instead_of_throwing()
+    {
+        using var cts = new CancellationTokenSource(TimeSpan.FromMilliseconds(100));
+        var sender = ReplySender.Create(ScheduleType.Periodic).Add<string>((data, items) => items.Add(data));
+
+        await sender.ReplyAsync(channel, "abc", cts.Token);
+
+        await Writable.DidNotReceiveWithAnyArgs().WriteAndFlushAsync(default!);
+    }
 }

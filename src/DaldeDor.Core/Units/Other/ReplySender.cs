@@ -62,7 +62,7 @@ public static class ReplySender
     {
         return scheduleType switch
         {
-            ScheduleType.Periodic => new PeriodicSender() { Delay = delay ?? TimeSpan.FromMinutes(0) },
+            ScheduleType.Periodic => new PeriodicSender() { Delay = delay ?? TimeSpan.FromMinutes(1) },
             ScheduleType.Defered => new DeferedSender() { Delay = delay ?? TimeSpan.FromMinutes(0) },
             _ => new AperiodicSender(),
         };

@@ -57,11 +57,12 @@ public class RecorderSchema : IDisposable, IAsyncDisposable
         var token = cts?.Token ?? CancellationToken.None;
         try
         {
-            stream?
+            (stream ?? throw new InvalidOperationException("The recorder is not initialized."))
                 .WriteAsync(binary, token)
                 .AsTask()
-                .ContinueWith(v => v.IsCompleted ? stream.FlushAsync(token) : v, token)
-                .ContinueWith(_ => tcs.TrySetResult(), token);
+                .ContinueWith(v => v.IsCompletedSuccessfully ? stream.FlushAsync(token) : v, token)
+                .Unwrap()
+                .ContinueWith(v => v.IsCompletedSuccessfully ? tcs.TrySetResult() : v.IsCanceled ? tcs.TrySetCanceled(token) : tcs.TrySetException(v.Exception!.InnerExceptions));
         }
         catch (OperationCanceledException)
         {
