@@ -15,13 +15,13 @@ public static class MessageDescriptionLoader
             if (cultureInfo == null) cultureInfo = CultureInfo.InvariantCulture;
             using (var csv = new CsvHelper.CsvReader(reader, cultureInfo, false))
             {
-                List<MessgeDescription> messgeDescriptions = new List<MessgeDescription>();
+                List<MessgeDescription> descriptions = new List<MessgeDescription>();
 
                 csv.Read();
                 csv.ReadHeader();
                 while (csv.Read())
                 {
-                    var messgeDescription = new MessgeDescription()
+                    var description = new MessgeDescription()
                     {
                         MessageType = Type.GetType(csv.GetField<string>("TypeName")) ?? typeof(object),
                         MessageId = csv.GetField<int>("MessageId"),
@@ -29,9 +29,9 @@ public static class MessageDescriptionLoader
                         Period = csv.GetField<float>("Period"),
                         MessageSize = csv.GetField<int>("Size"),
                     };
-                    messgeDescriptions.Add(messgeDescription);
+                    descriptions.Add(description);
                 }
-                return messgeDescriptions;
+                return descriptions;
             }
         }
         catch (Exception e)

@@ -10,7 +10,7 @@ public abstract class ReplySenderBase : IReplySender
 
     public abstract Task ReplyAsync<T>(IChannel channel, T data, CancellationToken token = default) where T : class;
 
-    public IReplySender Add<T>(params Action<T, IList<object>>[] replyAction) where T : class
+    public IReplySender Add<T>(params Action<T, IList<object>>[] actions) where T : class
     {
         Type type = typeof(T);
 
@@ -20,7 +20,7 @@ public abstract class ReplySenderBase : IReplySender
             _replyActionMap[type] = replyActions;
         }
 
-        foreach (var action in replyAction)
+        foreach (var action in actions)
         {
             replyActions.Add((data, items) => action(data as T, items));
         }

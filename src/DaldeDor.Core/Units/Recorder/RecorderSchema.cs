@@ -15,7 +15,7 @@ public class RecorderSchema : IDisposable, IAsyncDisposable
     /// The bin file name formatter to generate path.
     /// </summary>
     public Func<string, Type, string> PathFormatter { get; init; } =
-        (path, value) => Path.Combine(path, $"{value?.Name}", $"{value?.Name}_{DateTime.Now:yyyy_MM_dd_HH_mm_ss}.bin");
+        (path, type) => Path.Combine(path, $"{type?.Name}", $"{type?.Name}_{DateTime.Now:yyyy_MM_dd_HH_mm_ss}.bin");
     /// <summary>
     /// The target type of recording.
     /// </summary>
