@@ -63,7 +63,7 @@ public static class ReplySender
         return scheduleType switch
         {
             ScheduleType.Periodic => new PeriodicSender() { Delay = delay ?? TimeSpan.FromMinutes(1) },
-            ScheduleType.Defered => new DeferedSender() { Delay = delay ?? TimeSpan.FromMinutes(0) },
+            ScheduleType.Defered => new DeferedSender() { Delay = delay ?? TimeSpan.Zero },
             _ => new AperiodicSender(),
         };
     }

@@ -29,8 +29,7 @@ public abstract class ReplySenderBase : IReplySender
 
     public IReplySender Remove<T>() where T : class
     {
-        Type type = typeof(T);
-        _replyActionMap.Remove(type);
+        _replyActionMap.Remove(typeof(T));
         return this;
     }
 
